@@ -1,0 +1,97 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.IO;
+
+public class GameHUDController : MonoBehaviour {
+
+	public GameObject Menu;
+	public GameObject Complited;
+    public GameObject PauseButton;
+	public Text SoundText;
+	public AudioListener GameAudio;
+
+	bool menuOpened;
+
+	void Awake () {
+		Complited.SetActive(false);
+		Menu.SetActive(false);
+		CheckSound();
+	}
+
+	public void OnPauseClicked(){
+		if (DoorController.GameEnd) return;
+        PauseButton.SetActive(false);
+		Menu.SetActive(true);
+		menuOpened = true;
+		Time.timeScale = 0;
+	}
+
+	public void OnNextClicked(){
+        Application.LoadLevel(GameState.Current.LevelId + 1);
+
+    }
+
+    public void OnShare()
+    {
+        if(File.Exists(Path.Combine(Application.persistentDataPath, "shot.png")))
+        {
+            Screenshot.onShareClick();
+        }
+    }
+	public void OnRestart(){
+		Time.timeScale = 1;
+		Application.LoadLevel(Application.loadedLevel);
+	}
+
+	public void OnMenuClicked(){
+		Time.timeScale = 1;
+		Application.LoadLevel(0);
+	}
+
+	public void OnSoundsClicked(){
+		GameState.Sounds = !GameState.Sounds;
+		CheckSound();
+		GameManager.Save();
+	}
+
+	public void OnLevelClicked(){
+		Time.timeScale = 1;
+		Application.LoadLevel(1);
+	}
+
+	public void OnContinueClick(){
+		Time.timeScale = 1;
+        PauseButton.SetActive(true);
+        Menu.SetActive(false);
+		menuOpened = false;
+	}
+
+	void Update () {
+        if(Input.GetKeyDown(KeyCode.Escape))
+        {
+            if(menuOpened)
+            {
+                OnContinueClick();
+            }
+            else
+            {
+                OnPauseClicked();
+            }
+        }
+
+	}
+
+	public void CheckSound(){
+        if (GameObject.FindGameObjectWithTag("Music") == null)
+            return;
+		if(GameState.Sounds){
+			SoundText.text = "Sound: On";
+			GameObject.FindGameObjectWithTag("Music").GetComponent<AudioSource>().enabled = true;
+			AudioListener.volume = 1;
+		}else{
+			SoundText.text = "Sound: off";
+			GameObject.FindGameObjectWithTag("Music").GetComponent<AudioSource>().enabled = false;
+            AudioListener.volume = 0;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Initializer : MonoBehaviour {
+
+	public GameObject Core;
+    public Image blood;
+    void Awake()
+    {
+        if (!GameObject.Find("Core"))
+        {
+            GameObject core = Instantiate(Core) as GameObject;
+            core.name = "Core";
+            DontDestroyOnLoad(core);
+        }
+    }
+
+    private void Start()
+    {
+        blood.fillAmount = GameData.Instance.BloodValue / 100f;
+    }
+}
