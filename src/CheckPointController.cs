@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine;
+using Spine.Unity;
 
 public class CheckPointController : MonoBehaviour
 {
@@ -26,6 +27,7 @@ public class CheckPointController : MonoBehaviour
             respawnPoint.position = transform.position;
             PlayerController.Side = Side;
             wasChecked = true;
+            EventAggregator.CheckpointCollided.Publish(gameObject);
 
         }
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Entities.Items;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
@@ -40,9 +39,9 @@ public class GameData
             BloodValue = 100f;
             Levels = new List<Level>();
             GameTime = System.DateTime.Now;
+            InputType = 1;
             Save();
             Instance = this;
-            InputType = 1;
         }
     }
 

@@ -27,11 +27,11 @@ public class HUDBatteryController : MonoBehaviour
     }
     
     /// <summary>
-    /// The icon whose Index equals the count shows full; every other icon goes back to empty.
+    /// Icons up to the count show full; the others go back to empty.
     /// </summary>
     private void onPlayerRespawn(GameObject gObject)
     {
-        if (Manager.BatteryCount == Index)
+        if (Index <= Manager.BatteryCount)
         {
             GetComponent<Image>().sprite = BatteryComleted;
         } else

@@ -9,6 +9,7 @@ public class Initializer : MonoBehaviour {
     {
         if (!GameObject.Find("Core"))
         {
+            new GameData().Load();
             GameObject core = Instantiate(Core) as GameObject;
             core.name = "Core";
             DontDestroyOnLoad(core);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine;
+using Spine.Unity;
 
 public class PlayerController : MonoBehaviour {
 
@@ -202,6 +203,7 @@ public class PlayerController : MonoBehaviour {
         {
             Screenshot.Shot();
         }
+        EventAggregator.CharacterDied.Publish(gameObject);
     }
 
     public void Respawn()
@@ -218,6 +220,7 @@ public class PlayerController : MonoBehaviour {
         GetComponent<MeshRenderer>().enabled = true;
         GetComponent<BoxCollider2D>().enabled = true;
         Dead = false;
+        EventAggregator.CharacterRespawned.Publish(gameObject);
     }
 
     void OnTriggerEnter2D(Collider2D coll)

@@ -77,7 +77,7 @@ public class TurretController : MonoBehaviour {
         if (CurrentTime < 0) 
         {
             shotSound.Play();
-            CameraFollow.Instance.Shake(0.2f, 0.15f);
+            CameraController.Instance.Shake(0.2f, 0.15f);
             skeletonAnimation.state.SetAnimation(1, "Fire", false);
             CurrentTime = TimeBetweenShots;
             Instantiate(Shot, transform.position, transform.rotation);

@@ -1,0 +1,65 @@
+// Stand-in for Unity's UI, event and input-event modules (UnityEngine.UI, UnityEngine.Events,
+// UnityEngine.EventSystems). Nothing is drawn: texts and images keep what the game sets, AddListener
+// stands for the Inspector's wiring, and the host presses a control by calling its handler.
+using System;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    [Serializable]
+    public class UnityEvent
+    {
+        private UnityAction calls;
+
+        public void AddListener(UnityAction call) { calls += call; }
+        public void Invoke() { calls?.Invoke(); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        private UnityAction<T0> calls;
+
+        public void AddListener(UnityAction<T0> call) { calls += call; }
+        public void Invoke(T0 arg0) { calls?.Invoke(arg0); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData { }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable]
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : MonoBehaviour { }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+    }
+
+    public class Button : MonoBehaviour { }
+}
