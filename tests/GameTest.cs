@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,7 +9,6 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a fresh engine, an empty save folder and English.</summary>
 public abstract class GameTest : IDisposable
 {
     protected readonly string Dir = Directory.CreateTempSubdirectory().FullName;
@@ -45,7 +45,6 @@ public abstract class GameTest : IDisposable
         return hero;
     }
 
-    /// <summary>A trigger contact, as the physics sends it.</summary>
     protected static void Touch(Component receiver, GameObject other)
     {
         receiver.gameObject.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
@@ -56,16 +55,18 @@ public abstract class GameTest : IDisposable
         receiver.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(other, new Vector2(0, normalY)));
     }
 
+    protected static bool Playing(Component c, int index = 0) { return c.GetComponents<AudioSource>()[index].isPlaying; }
+
+    protected static string Track(Component c, int track) { return c.GetComponent<SkeletonAnimation>().state.GetCurrent(track)?.Animation.Name; }
+
     protected static GameData Data()
     {
         new GameData().Load();
         return GameData.Instance;
     }
 
-    /// <summary>The music object that Initializer makes in the Menu scene.</summary>
     protected static AudioSource Core() { return Obj("Core", typeof(AudioSource)).GetComponent<AudioSource>(); }
 
-    /// <summary>The Levels scene: a panel for each level.</summary>
     protected static PanelController[] Levels(int count)
     {
         Engine.Open("Levels");
@@ -94,7 +95,6 @@ public abstract class GameTest : IDisposable
     }
 }
 
-/// <summary>Counts the copies made of a prefab.</summary>
 public class Made : MonoBehaviour
 {
     public static int Count;

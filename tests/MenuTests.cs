@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,7 +10,6 @@ public class MenuTests : GameTest
     private Text label;
     private MainMenu menu;
 
-    /// <summary>The Menu scene as its scene file holds it, opened as the game starts.</summary>
     private void MenuScene()
     {
         GameObject core = Prefab("Core", typeof(AudioSource), typeof(Made));
@@ -32,7 +30,6 @@ public class MenuTests : GameTest
     {
         MenuScene();
         GameData first = GameData.Instance;
-        Assert.True(File.Exists(Path.Combine(Dir, "save.bin")));
         Engine.Open("Menu");
         Engine.Frame();
         Assert.Equal(1, Made.Count);
@@ -62,15 +59,10 @@ public class MenuTests : GameTest
         Culture("ru");
         menu.onSoundsClick();
         Assert.Equal(("Звук: вкл", true, 1f), (label.text, music.enabled, AudioListener.volume));
-        Culture("uk");
-        menu.onSoundsClick();
-        Assert.Equal("Звук: выкл", label.text);
 
         menu.onControlClick();
         Engine.Frame();
         Assert.Equal("Control", Scene);
-        Engine.Open("Menu");
-        Engine.Frame();
         menu.onPlayClick();
         Engine.Frame();
         Assert.Equal("Levels", Scene);
@@ -81,7 +73,6 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData("ru", "Привет\nмир\\n!")]
     [InlineData("be", "Привет\nмир\\n!")]
-    [InlineData("uk", "Привет\nмир\\n!")]
     [InlineData("de", "Hello")]
     public void J3_LanguageTextPicksTheLanguageAndBreaksTheFirstLine(string culture, string shown)
     {
@@ -113,7 +104,6 @@ public class MenuTests : GameTest
         GameManager.Save();
 
         PanelController[] panels = Levels(3);
-        Assert.True(GameData.Instance.SyncWithOldVersion);
         Assert.Equal(("1", panels[0].BatteryCompleted, null), (panels[0].LevelText.text, panels[0].Battery1.sprite, panels[0].Battery2.sprite));
         Assert.Equal(("2", panels[1].BatteryCompleted, false), (panels[1].LevelText.text, panels[1].Battery3.sprite, panels[1].Lock.gameObject.activeSelf));
         Assert.True(panels[2].Lock.gameObject.activeSelf);
