@@ -3,13 +3,19 @@ using UnityEngine;
 
 public class EventAggregator
 {
-    public static GameEvent CharacterDied = new GameEvent();
-    public static GameEvent CharacterRespawned = new GameEvent();
-    public static GameEvent CheckpointCollided = new GameEvent();
-    public static GameEvent BatteryCollided = new GameEvent();
-    public static GameEvent GameEnded = new GameEvent();
-    public static GameEvent BloodNegatived = new GameEvent();
-    public static GameEvent BloodPositived = new GameEvent();
+    public static GameEvent CharacterDied;
+    public static GameEvent CharacterRespawned;
+    public static GameEvent CheckpointCollided;
+    public static GameEvent BatteryCollided;
+    public static GameEvent GameEnded;
+    public static GameEvent BloodNegatived;
+    public static GameEvent BloodPositived;
+
+    // The events exist before any level's Init, so a scene without a Manager can publish.
+    static EventAggregator()
+    {
+        new EventAggregator().Init();
+    }
 
     /// <summary>
     /// Makes every event fresh, so a level starts with no subscribers left from the last.

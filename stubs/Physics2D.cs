@@ -152,11 +152,11 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             Vector2 d = direction.normalized;
-            var hit = new RaycastHit2D { distance = float.PositiveInfinity };
+            var hit = new RaycastHit2D();
             foreach (Collider2D c in Colliders(layerMask))
             {
                 float t = c.Cast(origin, d);
-                if (t >= 0 && t <= distance && t < hit.distance)
+                if (t >= 0 && t <= distance && (!hit || t < hit.distance))
                 {
                     hit = new RaycastHit2D { collider = c, point = origin + d * t, distance = t };
                 }
