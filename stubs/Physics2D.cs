@@ -55,16 +55,18 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1, 1);
 
+        Vector2 Half { get { return new Vector2(size.x * Scale.x, size.y * Scale.y) / 2; } }
+
         internal override bool Overlaps(Vector2 point, float radius)
         {
-            Vector2 half = new Vector2(size.x * Scale.x, size.y * Scale.y) / 2, c = Center;
+            Vector2 half = Half, c = Center;
             var nearest = new Vector2(Math.Clamp(point.x, c.x - half.x, c.x + half.x), Math.Clamp(point.y, c.y - half.y, c.y + half.y));
             return (point - nearest).sqrMagnitude <= radius * radius;
         }
 
         internal override float Cast(Vector2 origin, Vector2 direction)
         {
-            Vector2 half = new Vector2(size.x * Scale.x, size.y * Scale.y) / 2, c = Center;
+            Vector2 half = Half, c = Center;
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             for (int axis = 0; axis < 2; axis++)
             {
