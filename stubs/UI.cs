@@ -58,7 +58,14 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        private float fill = 1;
+
+        // Kept between 0 and 1, as Unity's Image keeps it.
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Math.Clamp(value, 0f, 1f); }
+        }
     }
 
     public class Button : MonoBehaviour { }
