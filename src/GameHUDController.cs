@@ -18,6 +18,19 @@ public class GameHUDController : MonoBehaviour {
 		CheckSound();
 	}
 
+	void Start () {
+		EventAggregator.GameEnded.Subscribe(onGameEnd);
+	}
+
+	void onGameEnd(GameObject g){
+		Complited.SetActive(true);
+		if(ManagerController.Instance.BatteryCount > GameState.Current.Batteries)
+			GameState.Current.Batteries = ManagerController.Instance.BatteryCount;
+		GameState.OpenNextLevel();
+		GameState.Current = GameState.getLevel(GameState.Current.LevelId + 1);
+		GameManager.Save();
+	}
+
 	public void OnPauseClicked(){
 		if (DoorController.GameEnd) return;
         PauseButton.SetActive(false);

@@ -41,16 +41,20 @@ public class OldVersionTests : GameTest
         hud.OnShare();
         Assert.Equal("file://" + Path.Combine(Dir, "shot.png"), Engine.OpenedURL);
 
-        var door = Add<DoorController>();
-        door.KeyCollected = true;
+        GameObject hero = Hero();
+        var key = Add<KeyController>();
+        key.door = Add<DoorController>();
+        Add<ManagerController>().BatteryCount = 2;
         Engine.Frame();
-        Touch(door, Hero());
+        Touch(key, hero);
+        Touch(key.door, hero);
         hud.OnPauseClicked();
-        Assert.False(hud.Menu.activeSelf);
+        GameState.Instance = null;
+        GameManager.Load();
+        Assert.Equal((false, true, 2), (hud.Menu.activeSelf, hud.Complited.activeSelf, GameState.getLevel(1).Batteries));
         string[] loaded = new string[4];
         System.Action[] buttons = { hud.OnRestart, hud.OnMenuClicked, hud.OnLevelClicked, hud.OnNextClicked };
         Engine.Open("Level1");
-        GameState.Current.LevelId = 2;
         for (int i = 0; i < 4; i++)
         {
             buttons[i]();
