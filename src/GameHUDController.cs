@@ -23,6 +23,7 @@ public class GameHUDController : MonoBehaviour {
 	}
 
 	void onGameEnd(GameObject g){
+		if (this == null) return;
 		Complited.SetActive(true);
 		if(ManagerController.Instance.BatteryCount > GameState.Current.Batteries)
 			GameState.Current.Batteries = ManagerController.Instance.BatteryCount;

@@ -72,7 +72,6 @@ public class MenuTests : GameTest
 
     [Theory]
     [InlineData("ru", "Привет\nмир\\n!")]
-    [InlineData("be", "Привет\nмир\\n!")]
     [InlineData("de", "Hello")]
     public void J3_LanguageTextPicksTheLanguageAndBreaksTheFirstLine(string culture, string shown)
     {

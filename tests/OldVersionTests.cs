@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -16,14 +17,18 @@ public class OldVersionTests : GameTest
     public void J18_OldHudPausesSoundsSharesAndNavigates()
     {
         GameManager.Load();
-        GameObject music = Obj("Music", typeof(AudioSource));
-        music.tag = "Music";
-        var hud = Add<GameHUDController>();
-        hud.Menu = Obj("Menu");
-        hud.Complited = Obj("Complited");
-        hud.PauseButton = Obj("Pause");
-        hud.SoundText = Add<Text>();
-        Engine.Frame();
+        GameHUDController hud = null;
+        for (int load = 0; load < 2; load++)
+        {
+            Engine.Open("Level1");
+            Obj("Music", typeof(AudioSource)).tag = "Music";
+            hud = Add<GameHUDController>();
+            hud.Menu = Obj("Menu");
+            hud.Complited = Obj("Complited");
+            hud.PauseButton = Obj("Pause");
+            hud.SoundText = Add<Text>();
+            Engine.Frame();
+        }
         Assert.Equal((false, false, "Sound: On"), (hud.Menu.activeSelf, hud.Complited.activeSelf, hud.SoundText.text));
         Engine.Press(KeyCode.Escape);
         Engine.Frame();
@@ -34,7 +39,7 @@ public class OldVersionTests : GameTest
         hud.OnSoundsClicked();
         GameState.Instance = null;
         GameManager.Load();
-        Assert.Equal(("Sound: off", false, 0f, false), (hud.SoundText.text, music.GetComponent<AudioSource>().enabled, AudioListener.volume, GameState.Sounds));
+        Assert.Equal(("Sound: off", false, 0f, false), (hud.SoundText.text, GameObject.FindWithTag("Music").GetComponent<AudioSource>().enabled, AudioListener.volume, GameState.Sounds));
         hud.OnShare();
         Assert.Null(Engine.OpenedURL);
         Screenshot.Shot();
@@ -51,17 +56,9 @@ public class OldVersionTests : GameTest
         hud.OnPauseClicked();
         GameState.Instance = null;
         GameManager.Load();
-        Assert.Equal((false, true, 2), (hud.Menu.activeSelf, hud.Complited.activeSelf, GameState.getLevel(1).Batteries));
-        string[] loaded = new string[4];
+        Assert.Equal((false, true, 2, 2), (hud.Menu.activeSelf, hud.Complited.activeSelf, GameState.getLevel(1).Batteries, GameState.Current.LevelId));
         System.Action[] buttons = { hud.OnRestart, hud.OnMenuClicked, hud.OnLevelClicked, hud.OnNextClicked };
-        Engine.Open("Level1");
-        for (int i = 0; i < 4; i++)
-        {
-            buttons[i]();
-            Engine.Frame();
-            loaded[i] = Scene;
-        }
-        Assert.Equal(new[] { "Level1", "MainScene", "LevelsScene", "Level2" }, loaded);
+        Assert.Equal(new[] { "Level1", "MainScene", "LevelsScene", "Level2" }, buttons.Select(button => { button(); Engine.Frame(); return Scene; }).ToArray());
     }
 
     [Fact]
