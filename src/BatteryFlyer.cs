@@ -11,6 +11,8 @@ public class BatteryFlyer : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D coll)
     {
+        if (coll.gameObject.tag != "Player")
+            return;
         ManagerController.Instance.BatteryCount++;
 
         gameObject.SetActive(false);

@@ -10,6 +10,9 @@ public class Blood : MonoBehaviour
     {
         // BloodValue is read as a percentage, so 75 gives a fill of 0.75.
         GetComponent<Image>().fillAmount = GameData.Instance.BloodValue / 100f;
+        // The bar follows the blood value each time the game reports it below or back above zero.
+        EventAggregator.BloodNegatived.Subscribe(onBloodSteped);
+        EventAggregator.BloodPositived.Subscribe(onBloodSteped);
     }
 
     private void onBloodSteped (GameObject g)

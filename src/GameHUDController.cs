@@ -96,15 +96,14 @@ public class GameHUDController : MonoBehaviour {
 	}
 
 	public void CheckSound(){
-        if (GameObject.FindGameObjectWithTag("Music") == null)
-            return;
+        GameObject music = GameObject.FindGameObjectWithTag("Music");
 		if(GameState.Sounds){
 			SoundText.text = "Sound: On";
-			GameObject.FindGameObjectWithTag("Music").GetComponent<AudioSource>().enabled = true;
+			if (music) music.GetComponent<AudioSource>().enabled = true;
 			AudioListener.volume = 1;
 		}else{
 			SoundText.text = "Sound: off";
-			GameObject.FindGameObjectWithTag("Music").GetComponent<AudioSource>().enabled = false;
+			if (music) music.GetComponent<AudioSource>().enabled = false;
             AudioListener.volume = 0;
 		}
 	}

@@ -17,11 +17,10 @@ public static class GameManager{
 		}
 		if(File.Exists(Application.persistentDataPath + "/Saves.ax")){
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/Saves.ax",FileMode.Open);
-            Debug.Log(Application.persistentDataPath + "/Saves.ax");
-            
-			GameState.Instance = (GameState) bf.Deserialize(file);
-			file.Close();	
+			using (FileStream file = File.Open(Application.persistentDataPath + "/Saves.ax",FileMode.Open)){
+				Debug.Log(Application.persistentDataPath + "/Saves.ax");
+				GameState.Instance = (GameState) bf.Deserialize(file);
+			}
 		}else{
 			Save();
 		}

@@ -33,7 +33,7 @@ public class LanguageText : MonoBehaviour {
 		if(ind < 0) return InText;
 		InText = InText.Remove (ind,2);
 		InText = InText.Insert (ind, "\n");
-		return InText;
+		return ManageText (InText);
 
 	}
 

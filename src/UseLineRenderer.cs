@@ -30,7 +30,7 @@ public class UseLineRenderer : MonoBehaviour
             }
 
         }
-        // An existing LineRenderer is reused as is, with its vertex count left unchanged.
+        // An existing LineRenderer is reused, with one vertex for each link.
         if (chains.Count > 0 && !GetComponent<LineRenderer>())
 
         {
@@ -48,6 +48,7 @@ public class UseLineRenderer : MonoBehaviour
             // one link with a Renderer is needed.
             if (width <= 0) { width = chains[0].GetComponent<Renderer>().bounds.size.x; }
 
+            lineRend.SetVertexCount(chains.Count);
             lineRend.SetWidth(width, width);
         }
     }
@@ -79,14 +80,15 @@ public class UseLineRenderer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // When no links are left, the whole rope object is removed.
+        // When no links are left, the whole rope object is removed, in play mode only.
         if (tr.childCount < 1)
         {
-            Destroy(gameObject);
+            if (Application.isPlaying) Destroy(gameObject);
         }
         else if (chains != null && chains.Count > 0)
         {
-            // Vertices follow the swinging links every frame.
+            // Destroyed links leave the rope; vertices follow the swinging links every frame.
+            if (chains.RemoveAll(link => link == null) > 0) lineRend.SetVertexCount(chains.Count);
             for (int i = 0; i < chains.Count; i++)
             {
                 lineRend.SetPosition(i, chains[i].position);

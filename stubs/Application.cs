@@ -44,6 +44,9 @@ namespace UnityEngine
             }
         }
 
+        // The stand-in is the player: there is no edit mode.
+        public static bool isPlaying { get { return true; } }
+
         public static int loadedLevel { get { return SceneManager.GetActiveScene().buildIndex; } }
 
         public static void LoadLevel(int index) { SceneManager.LoadScene(index); }

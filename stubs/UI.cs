@@ -48,7 +48,16 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : MonoBehaviour { }
+    // There is no renderer, so nothing asks a Graphic for its mesh.
+    public abstract class Graphic : MonoBehaviour
+    {
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
+    }
+
+    public class VertexHelper
+    {
+        public void Clear() { }
+    }
 
     public class Text : Graphic
     {

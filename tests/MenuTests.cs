@@ -71,7 +71,7 @@ public class MenuTests : GameTest
     }
 
     [Theory]
-    [InlineData("ru", "Привет\nмир\\n!")]
+    [InlineData("ru", "Привет\nмир\n!")]
     [InlineData("de", "Hello")]
     public void J3_LanguageTextPicksTheLanguageAndBreaksTheFirstLine(string culture, string shown)
     {

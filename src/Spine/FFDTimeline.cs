@@ -51,11 +51,11 @@ namespace Spine {
 			float[][] frameVertices = this.frameVertices;
 			int vertexCount = frameVertices[0].Length;
 			float[] verticesArray = slotObject.attachmentVertices;
+			if (verticesArray.Length != vertexCount) alpha = 1; // Don't mix from uninitialized slot vertices.
 			if (verticesArray.Length < vertexCount) {
 				verticesArray = new float[vertexCount];
 				slotObject.attachmentVertices = verticesArray;
 			}
-			if (verticesArray.Length != vertexCount) alpha = 1; // Don't mix from uninitialized slot vertices.
             slotObject.attachmentVerticesCount = vertexCount;
 
 			if (time >= frames[frames.Length - 1]) { // Time is after last frame.
