@@ -37,7 +37,7 @@ public class Messenger
 
     public delegate void Action(object[] args);
 
-    private static BindingFlags _bingingFlags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+    private static BindingFlags _bindingFlags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
 
     /// <summary>
     /// Registers an action delegate to an event
@@ -80,7 +80,7 @@ public class Messenger
 
             // An unknown name is ignored, and an event whose handlers are all removed stays in the
             // list.
-            gameEvent.UnregiserHandler(action.Target, action.Method);
+            gameEvent.UnregisterHandler(action.Target, action.Method);
             return;
         }
     }
@@ -109,7 +109,7 @@ public class Messenger
     /// <param name="handler"></param>
     public static void RegisterAll(object handler)
     {
-        MethodInfo[] methods = handler.GetType().GetMethods(_bingingFlags);
+        MethodInfo[] methods = handler.GetType().GetMethods(_bindingFlags);
 
         foreach (MethodInfo method in methods)
         {
@@ -204,7 +204,7 @@ public class Messenger
             });
         }
 
-        public void UnregiserHandler(object handler, MethodInfo method)
+        public void UnregisterHandler(object handler, MethodInfo method)
         {
             foreach (EventHandlerData eventHandler in _eventHandlers)
             {
@@ -223,9 +223,9 @@ public class Messenger
     {
         public static string EventName { get; set; }
 
-        public Handler(string eventNameName)
+        public Handler(string eventName)
         {
-            EventName = eventNameName;
+            EventName = eventName;
         }
     }
 }
