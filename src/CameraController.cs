@@ -30,14 +30,14 @@ public class CameraController : MonoBehaviour {
             float percentComplete = shake / duration;
 
             // Calculate the noise parameters.
-            float alpha = UnityEngine.Random.value * 2 - 1;
-            float bezie = UnityEngine.Random.value * 2 - 1;
+            float x = UnityEngine.Random.value * 2 - 1;
+            float y = UnityEngine.Random.value * 2 - 1;
 
             // Set the new position.
-            alpha *= magnitude * percentComplete;
-            bezie *= magnitude * percentComplete;
-            newpos.x += alpha;
-            newpos.y += bezie;
+            x *= magnitude * percentComplete;
+            y *= magnitude * percentComplete;
+            newpos.x += x;
+            newpos.y += y;
 
 
             // Update the shake timer.
