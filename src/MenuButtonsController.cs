@@ -14,15 +14,15 @@ public class MenuButtonsController : MonoBehaviour {
         GameManager.Load();
         if (GameObject.FindGameObjectWithTag("Music") == null)
         {
-            GameObject lol = Instantiate(Music, Vector3.zero, Quaternion.identity) as GameObject;
-            DontDestroyOnLoad(lol);
+            GameObject music = Instantiate(Music, Vector3.zero, Quaternion.identity);
+            DontDestroyOnLoad(music);
         }
 
 
         if (GameObject.FindGameObjectWithTag("Screenshot") == null)
         {
-            GameObject lol = Instantiate(Screenshot, Vector3.zero, Quaternion.identity) as GameObject;
-            DontDestroyOnLoad(lol);
+            GameObject screenshot = Instantiate(Screenshot, Vector3.zero, Quaternion.identity);
+            DontDestroyOnLoad(screenshot);
         }
 
         if (GameState.Current.LevelId > 1)
@@ -33,8 +33,8 @@ public class MenuButtonsController : MonoBehaviour {
 
         if (GameObject.FindGameObjectWithTag("Flurry") == null)
         {
-            GameObject lol = Instantiate(Flurry, Vector3.zero, Quaternion.identity) as GameObject;
-            DontDestroyOnLoad(lol);
+            GameObject flurry = Instantiate(Flurry, Vector3.zero, Quaternion.identity);
+            DontDestroyOnLoad(flurry);
         }
     }
 	public void OnSoundsClicked(){
