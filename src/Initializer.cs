@@ -10,7 +10,7 @@ public class Initializer : MonoBehaviour {
         if (!GameObject.Find("Core"))
         {
             new GameData().Load();
-            GameObject core = Instantiate(Core) as GameObject;
+            GameObject core = Instantiate(Core);
             core.name = "Core";
             DontDestroyOnLoad(core);
         }

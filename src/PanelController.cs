@@ -21,13 +21,12 @@ public class PanelController : MonoBehaviour
 
     void Awake()
     {
-        Level lvlT = GameData.Instance.FindLevelByID(LevelID);
-        if(lvlT == null)
+        lvl = GameData.Instance.FindLevelByID(LevelID);
+        if(lvl == null)
         {
-            lvlT = new Level(LevelID, SceneName);
-            GameData.Instance.AddLevel(lvlT);
+            lvl = new Level(LevelID, SceneName);
+            GameData.Instance.AddLevel(lvl);
         }
-        lvl = lvlT;
 
         if (lvl.LevelID == 1)
         {

@@ -62,7 +62,7 @@ public class PlayerController : MonoBehaviour {
 		SkeletonAnimation = GetComponent<SkeletonAnimation>();
         for (int i = 0; i<parts.Length; i++)
         {
-            parts[i] = Instantiate(parts[i]) as GameObject;
+            parts[i] = Instantiate(parts[i]);
             parts[i].SetActive(false);
         }
 		SetAnimation("Stand", true);
@@ -79,9 +79,9 @@ public class PlayerController : MonoBehaviour {
     }
 
 	void FixedUpdate () {
-		grounded = (bool)Physics2D.OverlapCircle(groundCheck.position, 0.05f, whatIsGround);
-		right = (bool)Physics2D.OverlapCircle(rightCheck.position, 0.1f, whatIsGround);
-		left = (bool)Physics2D.OverlapCircle(leftCheck.position, 0.1f, whatIsGround);
+		grounded = Physics2D.OverlapCircle(groundCheck.position, 0.05f, whatIsGround);
+		right = Physics2D.OverlapCircle(rightCheck.position, 0.1f, whatIsGround);
+		left = Physics2D.OverlapCircle(leftCheck.position, 0.1f, whatIsGround);
 		cr.enabled = grounded;
 
 		Vector2 forceMove;
